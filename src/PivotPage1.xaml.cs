@@ -52,7 +52,7 @@ namespace 密码管家
         {
             sqllist = new SQLiteClient.SQLiteConnection(filename);
             sqllist.Open();
-            delete(listbox1, sender);
+            this.delete(listbox1, sender);
             SQLiteClient.SQLiteCommand delete = sqllist.CreateCommand("delete from st_table where Id='" + App.TransTable.Id + "'");
             MessageBoxResult result = MessageBox.Show("确定要删除吗?", "确认删除", MessageBoxButton.OKCancel);
             if (result == MessageBoxResult.OK)
