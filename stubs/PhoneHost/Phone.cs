@@ -38,8 +38,7 @@ namespace PhoneHost
             string[] words = line.Split(' ', 2), args = (words.Length > 1 ? words[1] : "").Split(' ', 2);
             string text = args.Length > 1 ? args[1] : "";
             var list = page.Descendants().OfType<ListBox>().FirstOrDefault();
-            var bar = page.ApplicationBar == null ? null
-                : page.ApplicationBar.Buttons.Concat(page.ApplicationBar.MenuItems).FirstOrDefault(b => b.Text == args[0]);
+            var bar = BarItems(page).FirstOrDefault(b => b.Text == args[0]);
             switch (words[0])
             {
                 case "type" when page.FindName(args[0]) is TextBox box:
@@ -64,9 +63,11 @@ namespace PhoneHost
         {
             Console.WriteLine("==== " + page.GetType().Name);
             foreach (var line in Lines(page)) Console.WriteLine(line);
-            if (page.ApplicationBar != null)
-                Console.WriteLine("app bar: " + string.Join(" | ", page.ApplicationBar.Buttons.Concat(page.ApplicationBar.MenuItems).Select(b => b.Text)));
+            if (page.ApplicationBar != null) Console.WriteLine("app bar: " + string.Join(" | ", BarItems(page).Select(b => b.Text)));
         }
+
+        static IEnumerable<Microsoft.Phone.Shell.ApplicationBarMenuItem> BarItems(PhoneApplicationPage page) =>
+            page.ApplicationBar == null ? [] : page.ApplicationBar.Buttons.Concat(page.ApplicationBar.MenuItems);
 
         static IEnumerable<string> Lines(FrameworkElement element)
         {
