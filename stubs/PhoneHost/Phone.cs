@@ -23,10 +23,10 @@ namespace PhoneHost
         {
             var frame = Start();
             Show(frame.Content);
-            for (string line; (line = Console.ReadLine()) != null;)
+            for (string line; (line = Console.ReadLine()?.Trim()) != null;)
             {
-                if (line.Trim() == "back" && !frame.CanGoBack) break;
-                if (Act(frame, line.Trim())) Show(frame.Content);
+                if (line == "back" && !frame.CanGoBack) break;
+                if (Act(frame, line)) Show(frame.Content);
                 else Console.WriteLine("unknown word or name: " + line);
             }
         }
@@ -37,8 +37,6 @@ namespace PhoneHost
             var page = frame.Content;
             string[] words = line.Split(' ', 2), args = (words.Length > 1 ? words[1] : "").Split(' ', 2);
             string text = args.Length > 1 ? args[1] : "";
-            var list = page.Descendants().OfType<ListBox>().FirstOrDefault();
-            var bar = BarItems(page).FirstOrDefault(b => b.Text == args[0]);
             switch (words[0])
             {
                 case "type" when page.FindName(args[0]) is TextBox box:
@@ -47,10 +45,10 @@ namespace PhoneHost
                 case "tap" when page.FindName(args[0]) is Button button:
                     button.Tap();
                     return true;
-                case "bar" when bar != null:
+                case "bar" when BarItems(page).FirstOrDefault(b => b.Text == args[0]) is { } bar:
                     bar.Tap();
                     return true;
-                case "hold" when list != null && int.TryParse(args[0], out int n) && n >= 1 && n <= list.Children.Count:
+                case "hold" when page.Descendants().OfType<ListBox>().FirstOrDefault() is { } list && int.TryParse(args[0], out int n) && n >= 1 && n <= list.Children.Count:
                     return ((ListBoxItem)list.Children[n - 1]).Hold(text);
                 case "back" when frame.CanGoBack:
                     frame.GoBack();
