@@ -31,6 +31,7 @@ namespace 密码管家
                 insert.ExecuteNonQuery();
                 SQLiteClient.SQLiteCommand inset1 = conn.CreateCommand("insert into stlogin(Password) values('123456')");
                 inset1.ExecuteNonQuery();
+                conn.Dispose();
             }
         }
 

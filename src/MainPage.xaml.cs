@@ -65,6 +65,7 @@ namespace 密码管家
 
 
             }
+            sqlist.Dispose();
         }
 
         private void PhoneApplicationPage_Loaded(object sender, RoutedEventArgs e)
@@ -77,6 +78,7 @@ namespace 密码管家
                     sqlist.Open();
                     SQLiteClient.SQLiteCommand creat = sqlist.CreateCommand("create table st_table(Id INTEGER PRIMARY KEY  AUTOINCREMENT  NOT NULL ,NAME text,ACCOUNT text,PASSWORD text)");
                     creat.ExecuteNonQuery();
+                    sqlist.Dispose();
                 }
             }
         }

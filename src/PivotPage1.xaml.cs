@@ -37,6 +37,7 @@ namespace 密码管家
             sqllist.Open();
             SQLiteClient.SQLiteCommand select = sqllist.CreateCommand("SELECT * from st_table");
             listbox1.ItemsSource = select.ExecuteQuery<DDB>();
+            sqllist.Dispose();
         }
 
         private void appbar_button1_Click(object sender, EventArgs e)
@@ -58,10 +59,12 @@ namespace 密码管家
             if (result == MessageBoxResult.OK)
             {
                 delete.ExecuteNonQuery();
+                sqllist.Dispose();
                 load();
             }
             else
             {
+                sqllist.Dispose();
                 load();
             }
         }

@@ -27,6 +27,7 @@ namespace 密码管家
             SQLiteClient.SQLiteCommand select = conn.CreateCommand("select * from stlogin ");
             string pas = select.ExecuteQuery<People>().First().Password;
             textBoxold.Text = pas.ToString();
+            conn.Dispose();
 
         }
 
@@ -45,6 +46,7 @@ namespace 密码管家
             {
                 MessageBox.Show("请输入新密码");
             }
+            conn.Dispose();
         }
     }
 }
