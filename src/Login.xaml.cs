@@ -27,10 +27,10 @@ namespace 密码管家
            {
                 conn = new SQLiteClient.SQLiteConnection(filename);
                 conn.Open();
-                SQLiteClient.SQLiteCommand insert = conn.CreateCommand("create table stlogin(Id INTEGER PRIMARY KEY  AUTOINCREMENT  NOT NULL,Password text)");
+                SQLiteClient.SQLiteCommand create = conn.CreateCommand("create table stlogin(Id INTEGER PRIMARY KEY  AUTOINCREMENT  NOT NULL,Password text)");
+                create.ExecuteNonQuery();
+                SQLiteClient.SQLiteCommand insert = conn.CreateCommand("insert into stlogin(Password) values('123456')");
                 insert.ExecuteNonQuery();
-                SQLiteClient.SQLiteCommand inset1 = conn.CreateCommand("insert into stlogin(Password) values('123456')");
-                inset1.ExecuteNonQuery();
                 conn.Dispose();
             }
         }

@@ -76,8 +76,8 @@ namespace 密码管家
                 {
                     sqlist = new SQLiteClient.SQLiteConnection(filename);
                     sqlist.Open();
-                    SQLiteClient.SQLiteCommand creat = sqlist.CreateCommand("create table st_table(Id INTEGER PRIMARY KEY  AUTOINCREMENT  NOT NULL ,NAME text,ACCOUNT text,PASSWORD text)");
-                    creat.ExecuteNonQuery();
+                    SQLiteClient.SQLiteCommand create = sqlist.CreateCommand("create table st_table(Id INTEGER PRIMARY KEY  AUTOINCREMENT  NOT NULL ,NAME text,ACCOUNT text,PASSWORD text)");
+                    create.ExecuteNonQuery();
                     sqlist.Dispose();
                 }
             }

@@ -35,10 +35,10 @@ namespace 密码管家
         {
             conn = new SQLiteClient.SQLiteConnection(filename);
             conn.Open();
-            SQLiteClient.SQLiteCommand select = conn.CreateCommand("update stlogin set Password='" + textBoxnew.Text.Replace("'", "''") + "' where Id='1'");
+            SQLiteClient.SQLiteCommand update = conn.CreateCommand("update stlogin set Password='" + textBoxnew.Text.Replace("'", "''") + "' where Id='1'");
             if (textBoxnew.Text != "")
             {
-                select.ExecuteNonQuery();
+                update.ExecuteNonQuery();
                 MessageBox.Show("修改成功，请下次使用新密码登陆");
                 NavigationService.Navigate(new Uri("/PivotPage1.xaml", UriKind.Relative));
             }
