@@ -19,15 +19,15 @@ namespace 密码管家
     {
         private string filename = "key.sqlite";
         string AddOrEdit;
-        private SQLiteClient.SQLiteConnection sqlist;
+        private SQLiteClient.SQLiteConnection conn;
         public MainPage()
         {
             InitializeComponent();
         }
         private void ApplicationBarIconButton_Click(object sender, EventArgs e)
         {
-            sqlist = new SQLiteClient.SQLiteConnection(filename);
-            sqlist.Open();
+            conn = new SQLiteClient.SQLiteConnection(filename);
+            conn.Open();
 
             if (NavigationContext.QueryString.ContainsKey("AddorEdit"))
             {
@@ -38,7 +38,7 @@ namespace 密码管家
                     {
                         MessageBox.Show("请输入完整的信息!");
                     }
-                        SQLiteClient.SQLiteCommand insert = sqlist.CreateCommand("insert into st_table(NAME,ACCOUNT,PASSWORD) values('" + textBox1.Text.Replace("'", "''") + "','" + textBox2.Text.Replace("'", "''") + "','" + textBox3.Text.Replace("'", "''") + "')");
+                        SQLiteClient.SQLiteCommand insert = conn.CreateCommand("insert into st_table(NAME,ACCOUNT,PASSWORD) values('" + textBox1.Text.Replace("'", "''") + "','" + textBox2.Text.Replace("'", "''") + "','" + textBox3.Text.Replace("'", "''") + "')");
                         if (textBox1.Text != "" && textBox2.Text != "" && textBox3.Text != "")
                         {
                             insert.ExecuteNonQuery();
@@ -49,7 +49,7 @@ namespace 密码管家
                 }
                 if (AddOrEdit=="1")
                 {
-                    SQLiteClient.SQLiteCommand update = sqlist.CreateCommand("update  st_table set NAME='" + textBox1.Text.Replace("'", "''") + "',ACCOUNT='" + textBox2.Text.Replace("'", "''") + "',PASSWORD='" + textBox3.Text.Replace("'", "''") + "' where Id='" + App.TransTable.Id + "'");
+                    SQLiteClient.SQLiteCommand update = conn.CreateCommand("update  st_table set NAME='" + textBox1.Text.Replace("'", "''") + "',ACCOUNT='" + textBox2.Text.Replace("'", "''") + "',PASSWORD='" + textBox3.Text.Replace("'", "''") + "' where Id='" + App.TransTable.Id + "'");
                     if (textBox1.Text==string.Empty || textBox2.Text==string.Empty || textBox3.Text==string.Empty )
                     {
                         MessageBox.Show("请输入完整的信息!");
@@ -65,7 +65,7 @@ namespace 密码管家
 
 
             }
-            sqlist.Dispose();
+            conn.Dispose();
         }
 
         private void PhoneApplicationPage_Loaded(object sender, RoutedEventArgs e)
@@ -74,11 +74,11 @@ namespace 密码管家
             {
                 if (!isoStore.FileExists(filename))
                 {
-                    sqlist = new SQLiteClient.SQLiteConnection(filename);
-                    sqlist.Open();
-                    SQLiteClient.SQLiteCommand create = sqlist.CreateCommand("create table st_table(Id INTEGER PRIMARY KEY  AUTOINCREMENT  NOT NULL ,NAME text,ACCOUNT text,PASSWORD text)");
+                    conn = new SQLiteClient.SQLiteConnection(filename);
+                    conn.Open();
+                    SQLiteClient.SQLiteCommand create = conn.CreateCommand("create table st_table(Id INTEGER PRIMARY KEY  AUTOINCREMENT  NOT NULL ,NAME text,ACCOUNT text,PASSWORD text)");
                     create.ExecuteNonQuery();
-                    sqlist.Dispose();
+                    conn.Dispose();
                 }
             }
         }

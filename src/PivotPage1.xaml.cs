@@ -13,7 +13,7 @@ namespace 密码管家
     {
         private DDB courseTable = new DDB();
         private string filename = "key.sqlite";
-        private SQLiteClient.SQLiteConnection sqllist;
+        private SQLiteClient.SQLiteConnection conn;
         public PivotPage1()
         {
             InitializeComponent();
@@ -33,11 +33,11 @@ namespace 密码管家
         }
         private void load() 
         {
-            sqllist = new SQLiteClient.SQLiteConnection(filename);
-            sqllist.Open();
-            SQLiteClient.SQLiteCommand select = sqllist.CreateCommand("SELECT * from st_table");
+            conn = new SQLiteClient.SQLiteConnection(filename);
+            conn.Open();
+            SQLiteClient.SQLiteCommand select = conn.CreateCommand("SELECT * from st_table");
             listbox1.ItemsSource = select.ExecuteQuery<DDB>();
-            sqllist.Dispose();
+            conn.Dispose();
         }
 
         private void appbar_button1_Click(object sender, EventArgs e)
@@ -51,20 +51,20 @@ namespace 密码管家
         }
         private void MenuItem_Click_Delete(object sender, RoutedEventArgs e)
         {
-            sqllist = new SQLiteClient.SQLiteConnection(filename);
-            sqllist.Open();
+            conn = new SQLiteClient.SQLiteConnection(filename);
+            conn.Open();
             this.delete(listbox1, sender);
-            SQLiteClient.SQLiteCommand delete = sqllist.CreateCommand("delete from st_table where Id='" + App.TransTable.Id + "'");
+            SQLiteClient.SQLiteCommand delete = conn.CreateCommand("delete from st_table where Id='" + App.TransTable.Id + "'");
             MessageBoxResult result = MessageBox.Show("确定要删除吗?", "确认删除", MessageBoxButton.OKCancel);
             if (result == MessageBoxResult.OK)
             {
                 delete.ExecuteNonQuery();
-                sqllist.Dispose();
+                conn.Dispose();
                 load();
             }
             else
             {
-                sqllist.Dispose();
+                conn.Dispose();
                 load();
             }
         }
