@@ -31,7 +31,7 @@ namespace 密码管家
 
             if (NavigationContext.QueryString.ContainsKey("AddorEdit"))
             {
-                AddOrEdit = NavigationContext.QueryString["AddorEdit"].ToString();
+                AddOrEdit = NavigationContext.QueryString["AddorEdit"];
                 if (AddOrEdit=="0")
                 {
                     if (textBox1.Text==string.Empty || textBox2.Text==string.Empty || textBox3.Text==string.Empty )
@@ -86,7 +86,7 @@ namespace 密码管家
         {
             if (NavigationContext.QueryString.ContainsKey("AddorEdit"))
             {
-                AddOrEdit = NavigationContext.QueryString["AddorEdit"].ToString();
+                AddOrEdit = NavigationContext.QueryString["AddorEdit"];
                 if (AddOrEdit=="1")
                 {                 
                     textBox1.Text=App.TransTable.NAME;

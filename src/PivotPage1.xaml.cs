@@ -11,7 +11,6 @@ namespace 密码管家
 {
     public partial class PivotPage1 : PhoneApplicationPage
     {
-        private DDB courseTable = new DDB();
         private string filename = "key.sqlite";
         private SQLiteClient.SQLiteConnection conn;
         public PivotPage1()
@@ -72,16 +71,14 @@ namespace 密码管家
         {
             ListBoxItem container = listbox.ItemContainerGenerator.ContainerFromItem((sender as MenuItem).DataContext) as ListBoxItem;
             if (container == null) return;
-            courseTable = (DDB)container.DataContext;
-            App.TransTable = courseTable;
+            App.TransTable = (DDB)container.DataContext;
             NavigationService.Navigate(new Uri("/MainPage.xaml?AddorEdit=1", UriKind.RelativeOrAbsolute));
         }
         void delete(ListBox listbox, object sender)
         {
             ListBoxItem container = listbox.ItemContainerGenerator.ContainerFromItem((sender as MenuItem).DataContext) as ListBoxItem;
             if (container == null) return;
-            courseTable = (DDB)container.DataContext;
-            App.TransTable = courseTable;
+            App.TransTable = (DDB)container.DataContext;
         }
 
         private void menuItem1_Click(object sender, EventArgs e)

@@ -25,8 +25,7 @@ namespace 密码管家
             conn = new SQLiteClient.SQLiteConnection(filename);
             conn.Open();
             SQLiteClient.SQLiteCommand select = conn.CreateCommand("select * from stlogin ");
-            string pas = select.ExecuteQuery<People>().First().Password;
-            textBoxold.Text = pas.ToString();
+            textBoxold.Text = select.ExecuteQuery<People>().First().Password;
             conn.Dispose();
 
         }
