@@ -4,9 +4,9 @@ namespace 密码管家
     public class DDB
     {
         private int id;
-        private string nAME;
-        private string aCCOUNT;
-        private string pASSWORD;
+        private string name;
+        private string account;
+        private string password;
 
         public int Id
         {
@@ -16,20 +16,20 @@ namespace 密码管家
 
         public string NAME
         {
-            get { return nAME; }
-            set { nAME = value; }
+            get { return name; }
+            set { name = value; }
         }
 
         public string ACCOUNT
         {
-            get { return aCCOUNT; }
-            set { aCCOUNT = value; }
+            get { return account; }
+            set { account = value; }
         }
 
         public string PASSWORD
         {
-            get { return pASSWORD; }
-            set { pASSWORD = value; }
+            get { return password; }
+            set { password = value; }
         }
     }
 }
